@@ -1,0 +1,571 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class basic_a_3 : MonoBehaviour
+{
+
+    string txt_verb;
+    string API_URL = "https://learning.example/platform-media/";
+    string json_audio;
+    string json_answer;
+    string url = "https://learning.example/games/3/ajax/";
+    int contador;
+    int marcador;
+    AudioSource sAudio;
+    JSONObject json;
+    WWW wwwAudio;
+
+    // check
+    public GameObject check1, check2, check3, check4, check5, check6, check7, check8, check9, check10, check11, check12;
+    // wrong
+    public GameObject wrong1, wrong2, wrong3, wrong4, wrong5, wrong6, wrong7, wrong8, wrong9, wrong10, wrong11, wrong12;
+
+    public GameObject teclado;
+    public GameObject sentence;
+
+    float txt_op_x;
+    float txt_op_y;
+
+    Vector3 temp = new Vector3(25.0f,0.0f,0.0f);
+    Vector3 temp_init = new Vector3(385.0f,576.0f,0.0f);
+
+    public GameObject final_score;
+    public AudioClip bad;
+    public AudioClip nice;
+
+    public GameObject panel;
+
+    // Use this for initialization
+    IEnumerator Start()
+    {
+        // reset top text 
+        float temp_y = GameObject.Find("marker").transform.position.y;
+
+        GameObject.Find("marker").transform.position = (new Vector3(
+            (float)GameObject.Find("lbl_1").transform.position.x,
+            (float)temp_y,
+            0.0f
+        )); 
+        temp_init = GameObject.Find("marker").transform.position;
+
+        teclado.SetActive(false);
+        final_score.SetActive(false);
+        panel.SetActive(false);
+        contador = 0;
+        marcador = 0;
+        //---checks---//
+        check1.gameObject.SetActive(false);
+        check2.gameObject.SetActive(false);
+        check3.gameObject.SetActive(false);
+        check4.gameObject.SetActive(false);
+        check5.gameObject.SetActive(false);
+        check6.gameObject.SetActive(false);
+        check7.gameObject.SetActive(false);
+        check8.gameObject.SetActive(false);
+        check9.gameObject.SetActive(false);
+        check10.gameObject.SetActive(false);
+        check11.gameObject.SetActive(false);
+        check12.gameObject.SetActive(false);
+        //---wrongs---//
+        wrong1.gameObject.SetActive(false);
+        wrong2.gameObject.SetActive(false);
+        wrong3.gameObject.SetActive(false);
+        wrong4.gameObject.SetActive(false);
+        wrong5.gameObject.SetActive(false);
+        wrong6.gameObject.SetActive(false);
+        wrong7.gameObject.SetActive(false);
+        wrong8.gameObject.SetActive(false);
+        wrong9.gameObject.SetActive(false);
+        wrong10.gameObject.SetActive(false);
+        wrong11.gameObject.SetActive(false);
+        wrong12.gameObject.SetActive(false);
+
+        // get game 
+        WWW www = new WWW(url);
+        yield return www;
+
+        if (www.error == null)
+        {
+            json = new JSONObject(www.text);
+            json_audio = json["challenge_set"][0]["fields"]["audio"].str;
+            json_answer = json["challenge_set"][0]["fields"]["textual_answer"].str;
+
+            Debug.Log(json_answer);
+
+             wwwAudio = new WWW(string.Format("{0}{1}", API_URL, json_audio));
+             yield return wwwAudio;
+
+             sAudio = GetComponent<AudioSource>();
+             sAudio.clip = wwwAudio.GetAudioClip(false, false);
+
+
+            if (!sAudio.isPlaying)
+            {
+                if (sAudio.clip.loadState == AudioDataLoadState.Loaded)
+                {
+                    sAudio.Play();
+                }
+
+            }
+
+        }
+        else
+        {
+            Debug.Log("ERROR: " + www.error);
+        } 
+
+    }
+
+    void Update()
+    {
+    }
+
+
+    void Next(){ 
+        StartCoroutine (LoadMedia ());
+    }
+
+
+    IEnumerator LoadMedia(){
+        
+
+            json_audio = json["challenge_set"][contador]["fields"]["audio"].str;
+            json_answer = json["challenge_set"][contador]["fields"]["textual_answer"].str;
+
+            Debug.Log(json_answer);
+
+            wwwAudio = new WWW(string.Format("{0}{1}", API_URL, json_audio));
+            yield return wwwAudio;
+
+            sAudio = GetComponent<AudioSource>();
+            sAudio.clip = wwwAudio.GetAudioClip(false, false);
+
+
+            if (!sAudio.isPlaying)
+            {
+                if (sAudio.clip.loadState == AudioDataLoadState.Loaded)
+                {
+                    sAudio.Play();
+                }
+
+            }
+    }
+
+
+
+    public void btn_submit_click()
+    {
+        Debug.Log(contador);
+        if (contador < 13)
+        {
+            contador++;
+
+            txt_verb = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
+
+            string phrase = txt_verb.Replace("_","");
+            txt_verb = phrase;
+
+            GameObject.Find("marker").transform.position += temp;
+
+            Debug.Log(json_answer + "-----" + txt_verb);
+
+            sAudio = GetComponent<AudioSource>();
+
+            if (json_answer == txt_verb.ToLower())
+            {
+                Debug.Log("correcto");
+
+                sAudio.clip = nice;
+                if (!sAudio.isPlaying)
+                {
+                    if (sAudio.clip.loadState == AudioDataLoadState.Loaded)
+                    {
+                        sAudio.Play();
+                    }
+
+                }
+
+                sentence.gameObject.GetComponent<Text>().text = "";
+                marcador++;
+
+                if (contador == 1)
+                {
+                    check1.gameObject.SetActive(true);
+                    check1.gameObject.transform.position = GameObject.Find("lbl_1").transform.position;
+                }
+                    
+
+                if (contador == 2)
+                {
+                    check2.gameObject.SetActive(true);
+                    check2.gameObject.transform.position = GameObject.Find("lbl_2").transform.position;
+                }
+                    
+
+                if (contador == 3)
+                {
+                    check3.gameObject.SetActive(true);
+                    check3.gameObject.transform.position = GameObject.Find("lbl_3").transform.position;
+                }
+                    
+
+                if (contador == 4)
+                {
+                    check4.gameObject.SetActive(true);
+                    check4.gameObject.transform.position = GameObject.Find("lbl_4").transform.position;
+                }
+                    
+
+                if (contador == 5)
+                {
+                    check5.gameObject.SetActive(true);
+                    check5.gameObject.transform.position = GameObject.Find("lbl_5").transform.position;
+                }
+                    
+
+                if (contador == 6)
+                {
+                    check6.gameObject.SetActive(true);
+                    check6.gameObject.transform.position = GameObject.Find("lbl_6").transform.position;
+                }
+                    
+
+                if (contador == 7)
+                {
+                    check7.gameObject.SetActive(true);
+                    check7.gameObject.transform.position = GameObject.Find("lbl_7").transform.position;
+                }
+                   
+
+                if (contador == 8)
+                {
+                    check8.gameObject.SetActive(true);
+                    check8.gameObject.transform.position = GameObject.Find("lbl_8").transform.position;
+                }
+                    
+
+                if (contador == 9)
+                {
+                    check9.gameObject.SetActive(true);
+                    check9.gameObject.transform.position = GameObject.Find("lbl_9").transform.position;
+                }
+                
+
+                if (contador == 10)
+                {
+                    check10.gameObject.SetActive(true);
+                    check10.gameObject.transform.position = GameObject.Find("lbl_10").transform.position;
+                }
+                    
+
+                if (contador == 11)
+                {
+                    check11.gameObject.SetActive(true);
+                    check11.gameObject.transform.position = GameObject.Find("lbl_11").transform.position;
+                }
+                    
+
+                if (contador == 12)
+                {
+                    check12.gameObject.SetActive(true);
+                    check12.gameObject.transform.position = GameObject.Find("lbl_12").transform.position;
+                }
+                    
+            }else
+            {
+                Debug.Log("mal");
+
+                sAudio.clip = bad;
+                sentence.gameObject.GetComponent<Text>().text = "Correct answer:\n" + json_answer;
+                if (!sAudio.isPlaying)
+                {
+                    if (sAudio.clip.loadState == AudioDataLoadState.Loaded)
+                    {
+                        sAudio.Play();
+                    }
+
+                }
+
+                if (contador == 1)
+                {
+                    wrong1.gameObject.SetActive(true);
+                    wrong1.gameObject.transform.position = GameObject.Find("lbl_1").transform.position;
+                }
+
+
+                if (contador == 2)
+                {
+                    wrong2.gameObject.SetActive(true);
+                    wrong2.gameObject.transform.position = GameObject.Find("lbl_2").transform.position;
+                }
+
+
+                if (contador == 3)
+                {
+                    wrong3.gameObject.SetActive(true);
+                    wrong3.gameObject.transform.position = GameObject.Find("lbl_3").transform.position;
+                }
+
+
+                if (contador == 4)
+                {
+                    wrong4.gameObject.SetActive(true);
+                    wrong4.gameObject.transform.position = GameObject.Find("lbl_4").transform.position;
+                }
+
+
+                if (contador == 5)
+                {
+                    wrong5.gameObject.SetActive(true);
+                    wrong5.gameObject.transform.position = GameObject.Find("lbl_5").transform.position;
+                }
+
+
+                if (contador == 6)
+                {
+                    wrong6.gameObject.SetActive(true);
+                    wrong6.gameObject.transform.position = GameObject.Find("lbl_6").transform.position;
+                }
+
+
+                if (contador == 7)
+                {
+                    wrong7.gameObject.SetActive(true);
+                    wrong7.gameObject.transform.position = GameObject.Find("lbl_7").transform.position;
+                }
+
+
+                if (contador == 8)
+                {
+                    wrong8.gameObject.SetActive(true);
+                    wrong8.gameObject.transform.position = GameObject.Find("lbl_8").transform.position;
+                }
+
+
+                if (contador == 9)
+                {
+                    wrong9.gameObject.SetActive(true);
+                    wrong9.gameObject.transform.position = GameObject.Find("lbl_9").transform.position;
+                }
+
+
+                if (contador == 10)
+                {
+                    wrong10.gameObject.SetActive(true);
+                    wrong10.gameObject.transform.position = GameObject.Find("lbl_10").transform.position;
+                }
+
+
+                if (contador == 11)
+                {
+                    wrong11.gameObject.SetActive(true);
+                    wrong11.gameObject.transform.position = GameObject.Find("lbl_11").transform.position;
+                }
+
+
+                if (contador == 12)
+                {
+                    wrong12.gameObject.SetActive(true);
+                    wrong12.gameObject.transform.position = GameObject.Find("lbl_12").transform.position;
+                }
+
+                Invoke("clearErrorMsg", 10.0f);
+
+            }
+
+            if (contador == 12)
+            {
+                Invoke("finalData", 1.0f);
+            }else
+            {
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = "";
+                Next();
+            }
+        }
+ 
+        
+    }
+
+    void clearErrorMsg()
+    {
+        sentence.gameObject.GetComponent<Text>().text = "";
+    }
+
+    void finalData()
+    {
+        panel.SetActive(true);
+        final_score.SetActive(true);
+        GameObject.Find("txt_final_score").GetComponent<Text>().text = string.Format("{0}/12", marcador.ToString());
+    }
+
+    public void btn_back()
+    {
+        SceneManager.LoadScene("basic_a_games");
+    }
+
+    public void btn_replay()
+    {
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+    } 
+
+    public void btn_play()
+    {
+        StartCoroutine(play_audio());
+    }
+
+    IEnumerator play_audio()
+    {
+        wwwAudio = new WWW(string.Format("{0}{1}", API_URL, json_audio));
+        yield return wwwAudio;
+
+
+        sAudio = GetComponent<AudioSource>();
+        sAudio.clip = wwwAudio.GetAudioClip(false, false);
+
+
+        if (!sAudio.isPlaying)
+        {
+            if (sAudio.clip.loadState == AudioDataLoadState.Loaded)
+            {
+                sAudio.Play();
+            }
+
+        }
+    }
+
+    public void btn_show_keyboard()
+    {
+        teclado.SetActive(true);
+        txt_op_x = GameObject.Find("txt_phrase").GetComponent<InputField>().transform.position.x;
+        txt_op_y = GameObject.Find("txt_phrase").GetComponent<InputField>().transform.position.y;
+        GameObject.Find("txt_phrase").GetComponent<InputField>().transform.position = (new Vector3(
+            (float)(Screen.width/2),
+            (float)(Screen.height-175),
+            0.0f
+        )); 
+
+
+    }
+
+    public void btn_hide_keyboard()
+    {
+        teclado.SetActive(false);
+        GameObject.Find("txt_phrase").GetComponent<InputField>().transform.position = (new Vector3(
+            (float)txt_op_x,
+            (float)txt_op_y,
+            0.0f
+        )); 
+
+    }
+
+    public void btn_tecla(string tecla)
+    {
+        if (GameObject.Find("txt_phrase").GetComponent<InputField>().text.Length < 1)
+        {
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text += tecla.ToUpper() + '_';  
+        }else
+        {
+           string[] array = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+           GameObject.Find("txt_phrase").GetComponent<InputField>().text = array[0]+tecla+'_'+array[1];
+        }
+    }
+
+    public void left_key()
+    {
+        string[] array = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        Debug.Log(array[0]);
+        Debug.Log(array[1]);
+
+        if (array[0].Length - 1 > 0)
+        {
+            string primera_sub = array[0].Substring(0, array[0].Length - 1);
+            string segunda_sub = array[0].Replace(primera_sub, "");
+
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = primera_sub + '_' + segunda_sub + array[1];
+
+        }else
+        {
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = '_' + array[0] + array[1];
+        }
+    }
+
+
+    public static string ReplaceFirstOccurrence(string Source, string Find, string Replace)
+    {
+        int Place = Source.IndexOf(Find);
+        string result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
+        return result;
+    }
+
+    public void right_key()
+    {
+        string[] array = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        Debug.Log(array[0]);
+        Debug.Log(array[1]);
+
+        if (array[1] != "" && array[0].Length > 0)
+        {
+            Debug.Log(1);
+            if (array[1].Length == 1)
+            {
+                Debug.Log(1.1);
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = array[0] + array[1] + '_' ;
+            }else
+            {
+                Debug.Log(1.2);
+                string primera_sub = array[1].Substring(0, 1);
+                string segunda_sub = ReplaceFirstOccurrence(array[1], primera_sub, "");
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = array[0] + primera_sub + '_' +  segunda_sub;
+
+            }
+
+        }else
+        {
+            Debug.Log(2);
+
+            if (array[0] == "")
+            {
+                Debug.Log(2.1);
+                string primera_sub = array[1].Substring(1, array[1].Length - 1);
+                string segunda_sub = array[1].Replace(primera_sub, "");
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = segunda_sub + '_' + primera_sub;
+
+           }else
+            {
+                Debug.Log(2.2);
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = array[0] + array[1] + '_' ;
+            }
+
+        }
+
+            
+     }
+
+    public void btn_backspace()
+    {
+        if (addCursor().Length > 0)
+        {
+            string[] array = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+
+            if (array[0] == "")
+            {
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = '_' + array[1];
+            }else
+            {
+                string phrase = array[0].Remove(array[0].Length - 1, 1);
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = phrase + '_' + array[1];
+            }
+        }
+    }
+
+
+    public string addCursor()
+    {
+        return GameObject.Find("txt_phrase").GetComponent<InputField>().text.Replace("_","");
+    }
+
+
+}
