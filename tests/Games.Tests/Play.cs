@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// The stand-in's scene is global: the tests play one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays behaviours through the Player on stubs/content, as the README's start command does.
+public abstract class Play : IDisposable
+{
+    public static readonly string Content = Path.Combine(Root(), "stubs", "content");
+    protected readonly Player player = new Player(Content);
+
+    static string Root()
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "Games.sln")))
+            dir = Path.GetDirectoryName(dir);
+        return dir;
+    }
+
+    // The game's challenges, as the platform stand-in serves them.
+    protected static JSONObject Challenges(int game) =>
+        new JSONObject(File.ReadAllText(Path.Combine(Content, "games", game.ToString(), "ajax", "index.json")))["challenge_set"];
+
+    // The printed screen line of the named object.
+    protected static string Line(string print, string name) =>
+        print.Split('\n').First(line => line == name || line.StartsWith(name + " "));
+
+    public void Dispose() => player.Dispose();
+}
