@@ -47,11 +47,7 @@ namespace UnityEngine
                     field.SetValue(Behaviour, new AudioClip(field.Name));
             }
             Send("Awake");
-            Catch(() =>
-            {
-                if (type.GetMethod("Start", Methods)?.Invoke(Behaviour, BindingFlags.DoNotWrapExceptions, null, null, null) is IEnumerator start)
-                    StartCoroutine(start);
-            });
+            Send("Start");
         }
 
         // Runs at least the given number of frames, then on until nothing is pending or a scene is requested.
@@ -80,7 +76,12 @@ namespace UnityEngine
         {
             MethodInfo method = Behaviour.GetType().GetMethod(message, Methods);
             if (method != null)
-                Catch(() => method.Invoke(Behaviour, BindingFlags.DoNotWrapExceptions, null, null, null));
+                Catch(() =>
+                {
+                    // A message that returns an IEnumerator (an IEnumerator Start) runs as a coroutine.
+                    if (method.Invoke(Behaviour, BindingFlags.DoNotWrapExceptions, null, null, null) is IEnumerator routine)
+                        StartCoroutine(routine);
+                });
         }
 
         public static void Catch(Action call)
