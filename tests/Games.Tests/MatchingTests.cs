@@ -47,9 +47,10 @@ public class MatchingTests : Play
         string print = player.Start("Intermediate_C_1");
         Assert.Equal("time text=\"00:30\"", Line(print, "time"));
         List<string> lines = print.Split('\n').ToList();
+        JSONObject challenges = Challenges(16);
         int English(int sentence)
         {
-            string translation = Challenges(16)[sentence]["fields"]["textual_answer"].str;
+            string translation = challenges[sentence]["fields"]["textual_answer"].str;
             string line = lines.First(l => l.StartsWith("English") && l.EndsWith("text=\"" + translation + "\""));
             return int.Parse(line.Substring(7, 1));
         }
