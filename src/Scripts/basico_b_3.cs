@@ -388,7 +388,7 @@ public class basico_b_3 : MonoBehaviour
         if (subs[0].Length - 1 > 0)
         {
             string t1 = subs[0].Substring(0, subs[0].Length - 1); ;
-            string t2 = subs[0].Replace(t1, "");
+            string t2 = subs[0].Substring(subs[0].Length - 1);
             GameObject.Find("txt_phrase").GetComponent<InputField>().text = (t1 + "_" + t2 + subs[1]);
         }
         else
@@ -428,7 +428,7 @@ public class basico_b_3 : MonoBehaviour
         else
         {
             Debug.Log(2);
-            if (subs[0] == "")
+            if (subs[0] == "" && subs[1] != "")
             {
                 Debug.Log(2.1);
                 string _0 = subs[1].Substring(1,subs[1].Length - 1);

@@ -32,7 +32,7 @@ public class DictationTests : Play
         Assert.Equal(120, GameObject.Find("check1").transform.position.x);
         Assert.Equal("txt_phrase text=\"\"", Line(print, "txt_phrase"));
 
-        Engine.Behaviour.GetType().GetMethod("btn_submit_click").Invoke(Engine.Behaviour, null);
+        Press("btn_submit_click");
         Text sentence = GameObject.Find("sentence").GetComponent<Text>();
         Assert.Equal(string.Format(shown ?? "", Answer(1)), sentence.text);
         print = player.Do("wait 1");
@@ -62,6 +62,30 @@ public class DictationTests : Play
         Assert.Equal("txt_phrase text=\"I a_\"", Line(player.Do("btn_backspace"), "txt_phrase"));
         Keys(". ");
         Assert.Equal("txt_phrase text=\"I a. B_\"", Line(player.Do("btn_tecla b"), "txt_phrase"));
+    }
+
+    [Theory]
+    [InlineData("basic_a_3")]
+    [InlineData("basico_b_3")]
+    [InlineData("Intermediate_A_3")]
+    [InlineData("Intermediate_B_3")]
+    public void The_arrows_step_over_one_key_even_at_the_ends_and_between_twins(string game)
+    {
+        player.Start(game);
+        player.Do("btn_show_keyboard");
+        Keys("..");
+        Assert.Equal("txt_phrase text=\"._.\"", Line(player.Do("left_key"), "txt_phrase"));
+        Assert.Equal("txt_phrase text=\"_..\"", Line(player.Do("left_key"), "txt_phrase"));
+        Assert.Equal("txt_phrase text=\"._.\"", Line(player.Do("right_key"), "txt_phrase"));
+        player.Do("right_key");
+        player.Do("btn_backspace");
+        player.Do("btn_backspace");
+        string print = player.Do("right_key");
+        Assert.DoesNotContain("error:", print);
+        Assert.Equal("txt_phrase text=\"_\"", Line(print, "txt_phrase"));
+        Keys(".");
+        player.Do("left_key");
+        Assert.Equal("txt_phrase text=\"._\"", Line(player.Do("right_key"), "txt_phrase"));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // The stand-in's scene is global: the tests play one at a time.
@@ -27,6 +28,10 @@ public abstract class Play : IDisposable
     // The printed screen line of the named object.
     protected static string Line(string print, string name) =>
         print.Split('\n').First(line => line == name || line.StartsWith(name + " "));
+
+    // Clicks the behaviour's public method with no frame after it, as a click within a wait.
+    protected static void Press(string method, params object[] args) =>
+        Engine.Behaviour.GetType().GetMethod(method).Invoke(Engine.Behaviour, args);
 
     public void Dispose() => player.Dispose();
 }

@@ -444,7 +444,7 @@ public class Intermediate_B_3 : MonoBehaviour
         if (temp[0].Length - 1 > 0)
         {
             string temp0 = temp[0].Substring(0, (temp[0].Length - 1));
-            string temp1 = temp[0].Replace(temp0, "");
+            string temp1 = temp[0].Substring(temp[0].Length - 1);
 
             GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp0 + "_" + temp1 + temp[1];
         }
@@ -488,11 +488,11 @@ public class Intermediate_B_3 : MonoBehaviour
         else
         {
             Debug.Log(2);
-            if (temp[0] == "")
+            if (temp[0] == "" && temp[1] != "")
             {
                 Debug.Log(2.1);
                 string temp0 = temp[1].Substring(1, (temp[1].Length - 1));
-                string temp1 = temp[1].Replace(temp0, "");
+                string temp1 = temp[1].Substring(0, 1);
 
                 GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp1 + "_" + temp0;
             }

@@ -417,7 +417,7 @@ public class Intermediate_A_3 : MonoBehaviour
         if (words[0].Length - 1 > 0)
         {
             var letter = words[0].Substring(0, words[0].Length - 1);
-            var letter2 = words[0].Replace(letter, "");
+            var letter2 = words[0].Substring(words[0].Length - 1);
             GameObject.Find("txt_phrase").GetComponent<InputField>().text = letter + "_" + letter2 + words[1];
         }
         else
@@ -461,11 +461,11 @@ public class Intermediate_A_3 : MonoBehaviour
         else
         {
             Debug.Log(2);
-            if (words[0] == "")
+            if (words[0] == "" && words[1] != "")
             {
                 Debug.Log(2.1);
                 var letter = words[1].Substring(1, words[1].Length - 1);
-                var letter2 = words[1].Replace(letter, "");
+                var letter2 = words[1].Substring(0, 1);
                 GameObject.Find("txt_phrase").GetComponent<InputField>().text = letter2 + "_" + letter;
             }
             else

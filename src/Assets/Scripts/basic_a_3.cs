@@ -482,7 +482,7 @@ public class basic_a_3 : MonoBehaviour
         if (array[0].Length - 1 > 0)
         {
             string primera_sub = array[0].Substring(0, array[0].Length - 1);
-            string segunda_sub = array[0].Replace(primera_sub, "");
+            string segunda_sub = array[0].Substring(array[0].Length - 1);
 
             GameObject.Find("txt_phrase").GetComponent<InputField>().text = primera_sub + '_' + segunda_sub + array[1];
 
@@ -526,11 +526,11 @@ public class basic_a_3 : MonoBehaviour
         {
             Debug.Log(2);
 
-            if (array[0] == "")
+            if (array[0] == "" && array[1] != "")
             {
                 Debug.Log(2.1);
                 string primera_sub = array[1].Substring(1, array[1].Length - 1);
-                string segunda_sub = array[1].Replace(primera_sub, "");
+                string segunda_sub = array[1].Substring(0, 1);
                 GameObject.Find("txt_phrase").GetComponent<InputField>().text = segunda_sub + '_' + primera_sub;
 
            }else
