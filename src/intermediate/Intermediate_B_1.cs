@@ -42,6 +42,8 @@ public class Intermediate_B_1 : MonoBehaviour
 
     public void Flip(string n)
     {
+        if (this.englishVerb.Count == 0)
+            return;
         StartCoroutine(this.run(n));
     }
     IEnumerator run(string n)

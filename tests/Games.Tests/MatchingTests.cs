@@ -42,6 +42,16 @@ public class MatchingTests : Play
     }
 
     [Fact]
+    public void Memory_cards_stay_down_when_the_words_did_not_download()
+    {
+        using Player offline = new Player("missing");
+        offline.Start("Intermediate_B_1");
+        string print = offline.Do("Flip 1");
+        Assert.DoesNotContain("error:", print);
+        Assert.DoesNotContain("FLIP", print);
+    }
+
+    [Fact]
     public void Sentences_match_their_translations_against_the_clock()
     {
         string print = player.Start("Intermediate_C_1");
@@ -56,10 +66,12 @@ public class MatchingTests : Play
         }
 
         player.Do("setA 0");
-        print = player.Do("setB " + English(1));
+        Press("setB", English(1));
+        print = player.Do("setB " + English(0));
         Assert.Equal("wrong inactive anim=bad", Line(print, "wrong"));
         Assert.Equal(0.9625f, GameObject.Find("spanish0").transform.localScale.x);
         Assert.Equal(0.925f, GameObject.Find("english" + English(1)).transform.localScale.x);
+        Assert.Equal(1.1f, GameObject.Find("english" + English(0)).transform.localScale.x);
 
         print = player.Do("wait 10");
         Assert.Equal("time text=\"00:19\"", Line(print, "time"));

@@ -169,15 +169,15 @@ public class Intermediate_C_1 : MonoBehaviour
 
         wrong.gameObject.SetActive(true);
         wrong.GetComponent<Animator>().Play("bad");
+        GameObject spanish = GameObject.Find("spanish" + spanishIndex);
+        GameObject english = GameObject.Find("english" + englishIndex);
 
         yield return new WaitForSeconds(1.0f);
         wrong.gameObject.SetActive(false);
 
-        GameObject spanish = GameObject.Find("spanish" + spanishIndex);
         spanish.transform.localScale = new Vector3(0.9625f, 0.86251f, 1.0f);
 
 
-        GameObject english = GameObject.Find("english" + englishIndex);
         english.transform.localScale = new Vector3(0.925f, 0.86251f, 1.0f);
 
     }
