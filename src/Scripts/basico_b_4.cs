@@ -22,7 +22,7 @@ public class basico_b_4 : MonoBehaviour {
         if (www.error == null)
         {
             json = new JSONObject(www.text);
-            json_image = json["challenge_set"][contador]["option_set"][0]["fields"]["image"].str;
+            json_image = json["challenge_set"][contador]["fields"]["image"].str;
             wwwImage = new WWW(string.Format("{0}{1}", API_URL, json_image));
             yield return wwwImage;
             card.texture = wwwImage.texture;

@@ -26,6 +26,7 @@ public class basico_c_1 : MonoBehaviour {
     public GameObject teclado;
     public GameObject final_score;
     private int attempts;
+    private int clicked;
     private float txt_op_x;
     private float txt_op_y;
     private float bg_op_x;
@@ -75,6 +76,7 @@ public class basico_c_1 : MonoBehaviour {
         attempts = 0;
         if (contador < 19)
         {
+            GameObject.Find("btn_prev").GetComponent<Button>().interactable = true;
             StartCoroutine(LoadMedia(1));
         }
         else
@@ -112,7 +114,11 @@ public class basico_c_1 : MonoBehaviour {
 
     public void btn_submit_click()
     {
-        StartCoroutine(checkAnswer());
+        if (clicked == 0)
+        {
+            clicked = 1;
+            StartCoroutine(checkAnswer());
+        }
        
     }
 
@@ -169,7 +175,7 @@ public class basico_c_1 : MonoBehaviour {
             }
 
         }
-        
+        clicked = 0;
     }
 
     //Keyboard

@@ -4,14 +4,14 @@ using Xunit;
 public class PictureTests : Play
 {
     [Theory]
-    [InlineData("basico_b_4", "/platform-media/", "btn_back_basic_b_menu", "basic_b_games")]
-    [InlineData("Intermediate_A_1", "/plat-media/", "btn_back_intermediate_a_menu", "intermediate_menu_a")]
-    public void Options_show_their_pictures_and_the_cards_play_to_the_end(string game, string media, string back, string menu)
+    [InlineData("basico_b_4", "/platform-media/", "img/4.png", "btn_back_basic_b_menu", "basic_b_games")]
+    [InlineData("Intermediate_A_1", "/plat-media/", "img/1.png", "btn_back_intermediate_a_menu", "intermediate_menu_a")]
+    public void Options_show_their_pictures_and_the_cards_play_to_the_end(string game, string media, string optionA, string back, string menu)
     {
         Assert.Equal("card texture=" + media + "img/1.png", Line(player.Start(game), "card"));
         Assert.Equal("card texture=" + media + "img/2.png", Line(player.Do("check_option B"), "card"));
         Assert.Equal("card texture=" + media + "img/3.png", Line(player.Do("check_option C"), "card"));
-        Assert.Equal("card texture=" + media + "img/1.png", Line(player.Do("check_option A"), "card"));
+        Assert.Equal("card texture=" + media + optionA, Line(player.Do("check_option A"), "card"));
 
         string print = player.Do("Next");
         Assert.Equal("card texture=" + media + "img/2.png", Line(print, "card"));
@@ -37,8 +37,10 @@ public class PictureTests : Play
         player.Start(game);
 
         player.Do("type txt_verb " + Answer(0));
+        Press("btn_submit_click");
         string print = player.Do("btn_submit_click");
         Assert.Equal("score text=\"1 / 20\"", Line(print, "score"));
+        Assert.Equal("btn_prev", Line(print, "btn_prev"));
         Assert.Equal("correct inactive anim=correct", Line(print, "correct"));
         Assert.Equal(game + " played=nice", Line(print, game));
         Assert.Equal("img texture=/" + (game == "basico_b_1" ? "plat-media" : "platform-media") + "/img/2.png", Line(print, "img"));
@@ -77,10 +79,12 @@ public class PictureTests : Play
         Assert.Equal(y, phrase.position.y);
 
         player.Do("type txt_phrase he boy is running");
+        Press("check_answer");
         string print = player.Do("check_answer");
         Assert.Equal("score text=\"1 / 20\"", Line(print, "score"));
         Assert.Equal("Intermediate_A_2 played=nice", Line(print, "Intermediate_A_2"));
         Assert.Equal("card texture=/plat-media/img/2.png", Line(print, "card"));
+        Assert.Equal("btn_prev", Line(print, "btn_prev"));
 
         player.Do("type txt_phrase " + challenges[0]["fields"]["textual_answer"].str);
         print = player.Do("check_answer");

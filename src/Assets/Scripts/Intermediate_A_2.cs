@@ -33,6 +33,7 @@ public class Intermediate_A_2 : MonoBehaviour
     int contador;
 
     int marcador;
+    int clicked;
 
     float txt_op_x;
     float txt_op_y;
@@ -83,7 +84,11 @@ public class Intermediate_A_2 : MonoBehaviour
 
     public void check_answer()
     {
-        StartCoroutine(solution());
+        if (clicked == 0)
+        {
+            clicked = 1;
+            StartCoroutine(solution());
+        }
     }
 
     IEnumerator solution()
@@ -134,7 +139,7 @@ public class Intermediate_A_2 : MonoBehaviour
 
             Next();
         }
-
+        clicked = 0;
     }
 
     public void Next()
@@ -150,6 +155,7 @@ public class Intermediate_A_2 : MonoBehaviour
         }
         else
         {
+            GameObject.Find("btn_prev").GetComponent<Button>().interactable = true;
             StartCoroutine(LoadMedia(1));
         }
     }

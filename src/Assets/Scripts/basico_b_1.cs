@@ -40,6 +40,7 @@ public class basico_b_1 : MonoBehaviour {
     public GameObject teclado;
 
     private int attempts;
+    private int clicked;
 
     public GameObject final_score;
 
@@ -98,6 +99,7 @@ public class basico_b_1 : MonoBehaviour {
             final_score.SetActive(true);
             GameObject.Find("txt_final_score").GetComponent<Text>().text = string.Format("{0}/20", marcador.ToString());
         }else{
+            GameObject.Find("btn_prev").GetComponent<Button>().interactable = true;
             StartCoroutine(LoadMedia(1));
         }
     }
@@ -130,7 +132,10 @@ public class basico_b_1 : MonoBehaviour {
     }
 
     public void btn_submit_click(){
-        StartCoroutine(checkAnswer());
+        if(clicked == 0){
+            clicked = 1;
+            StartCoroutine(checkAnswer());
+        }
     }
 
     public void btn_back(){
@@ -181,6 +186,7 @@ public class basico_b_1 : MonoBehaviour {
                 Next();
             }
         }
+        clicked = 0;
     }
 
     public void btn_show_keyboard(){
