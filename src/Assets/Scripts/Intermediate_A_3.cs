@@ -167,8 +167,7 @@ public class Intermediate_A_3 : MonoBehaviour
         {
             contador += 1;
             txt_sentence = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
-            var newstring1 = txt_sentence.Replace("_", "");
-            txt_sentence = newstring1;
+            txt_sentence = txt_sentence.Replace("_", "");
             sAudio = GetComponent<AudioSource>();
             if (json_answer == txt_sentence.ToLower())
             {
@@ -400,29 +399,27 @@ public class Intermediate_A_3 : MonoBehaviour
         }
         else
         {
-            string newstring = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
-            string[] words = newstring.Split('_');
-            GameObject.Find("txt_phrase").GetComponent<InputField>().text = words[0] + tecla + "_" + words[1];
+            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + tecla + "_" + subs[1];
         }
     }
 
     public void left_key()
     {
-        string newstring = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
-        string[] words = newstring.Split('_');
+        string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
 
-        Debug.Log(words[0]);
-        Debug.Log(words[1]);
+        Debug.Log(subs[0]);
+        Debug.Log(subs[1]);
 
-        if (words[0].Length - 1 > 0)
+        if (subs[0].Length - 1 > 0)
         {
-            var letter = words[0].Substring(0, words[0].Length - 1);
-            var letter2 = words[0].Substring(words[0].Length - 1);
-            GameObject.Find("txt_phrase").GetComponent<InputField>().text = letter + "_" + letter2 + words[1];
+            var rest = subs[0].Substring(0, subs[0].Length - 1);
+            var letter = subs[0].Substring(subs[0].Length - 1);
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = rest + "_" + letter + subs[1];
         }
         else
         {
-            GameObject.Find("txt_phrase").GetComponent<InputField>().text = "_" + words[0] + words[1];
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = "_" + subs[0] + subs[1];
         }
 
 
@@ -431,47 +428,45 @@ public class Intermediate_A_3 : MonoBehaviour
     public static string ReplaceFirstOccurrence(string Source, string Find, string Replace)
     {
         int Place = Source.IndexOf(Find);
-        string result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
-        return result;
+        return Source.Remove(Place, Find.Length).Insert(Place, Replace);
     }
 
     public void right_key()
     {
-        string newstring = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
-        string[] words = newstring.Split('_');
-        Debug.Log(words[0]);
-        Debug.Log(words[1]);
-        if (words[1] != "" && words[0].Length > 0)
+        string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        Debug.Log(subs[0]);
+        Debug.Log(subs[1]);
+        if (subs[1] != "" && subs[0].Length > 0)
         {
             Debug.Log(1);
 
-            if (words[1].Length == 1)
+            if (subs[1].Length == 1)
             {
                 Debug.Log(1.1);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = words[0] + words[1] + "_";
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + subs[1] + "_";
             }
             else
             {
                 Debug.Log(1.2);
-                var letter = words[1].Substring(0, 1);
-                var letter2 = ReplaceFirstOccurrence(words[1], letter, "");
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = words[0] + letter + "_" + letter2;
+                var letter = subs[1].Substring(0, 1);
+                var rest = ReplaceFirstOccurrence(subs[1], letter, "");
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + letter + "_" + rest;
             }
         }
         else
         {
             Debug.Log(2);
-            if (words[0] == "" && words[1] != "")
+            if (subs[0] == "" && subs[1] != "")
             {
                 Debug.Log(2.1);
-                var letter = words[1].Substring(1, words[1].Length - 1);
-                var letter2 = words[1].Substring(0, 1);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = letter2 + "_" + letter;
+                var rest = subs[1].Substring(1, subs[1].Length - 1);
+                var letter = subs[1].Substring(0, 1);
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = letter + "_" + rest;
             }
             else
             {
                 Debug.Log(2.2);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = words[0] + words[1] + "_";
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + subs[1] + "_";
             }
 
 
@@ -488,28 +483,24 @@ public class Intermediate_A_3 : MonoBehaviour
 
     public void btn_backspace()
     {
-        if (addCursor().Length > 0)
+        if (withoutCursor().Length > 0)
         {
 
-            string newstring = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
-            string[] words = newstring.Split('_');
+            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
 
-            if (words[0] == "")
+            if (subs[0] == "")
             {
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = "_" + words[1];
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = "_" + subs[1];
             }
             else
             {
-                var newstring2 = words[0].Remove(words[0].Length - 1, 1);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = newstring2 + "_" + words[1];
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0].Remove(subs[0].Length - 1, 1) + "_" + subs[1];
             }
         }
     }
 
-    public string addCursor()
+    public string withoutCursor()
     {
-        string texto = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Replace("_", "");
-
-        return texto;
+        return GameObject.Find("txt_phrase").GetComponent<InputField>().text.Replace("_", "");
     }
 }

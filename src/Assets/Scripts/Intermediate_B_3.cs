@@ -132,8 +132,7 @@ public class Intermediate_B_3 : MonoBehaviour
             contador++;
 
             txt_sentence = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
-            string result = txt_sentence.Replace("_", "");
-            txt_sentence = result;
+            txt_sentence = txt_sentence.Replace("_", "");
 
 
             sAudio = GetComponent<AudioSource>();
@@ -404,17 +403,17 @@ public class Intermediate_B_3 : MonoBehaviour
         else
         {
 
-            string[] temp = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
 
             if (tecla == ".")
             {
                 change = 1;
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp[0] + tecla + "_" + temp[1];
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + tecla + "_" + subs[1];
             }
             else if (tecla == " " && change == 1)
             {
                 Debug.Log("0");
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp[0] + " _" + temp[1];
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + " _" + subs[1];
             }
             else
             {
@@ -422,12 +421,12 @@ public class Intermediate_B_3 : MonoBehaviour
 
                 if (change == 1)
                 {
-                    GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp[0] + tecla.ToUpper() + "_" + temp[1];
+                    GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + tecla.ToUpper() + "_" + subs[1];
                     change = 0;
                 }
                 else
                 {
-                    GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp[0] + tecla + "_" + temp[1];
+                    GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + tecla + "_" + subs[1];
 
                 }
             }
@@ -438,49 +437,48 @@ public class Intermediate_B_3 : MonoBehaviour
     public void left_key()
     {
 
-        string[] temp = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
-        Debug.Log(temp[0]);
-        Debug.Log(temp[1]);
-        if (temp[0].Length - 1 > 0)
+        string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        Debug.Log(subs[0]);
+        Debug.Log(subs[1]);
+        if (subs[0].Length - 1 > 0)
         {
-            string temp0 = temp[0].Substring(0, (temp[0].Length - 1));
-            string temp1 = temp[0].Substring(temp[0].Length - 1);
+            string rest = subs[0].Substring(0, (subs[0].Length - 1));
+            string letter = subs[0].Substring(subs[0].Length - 1);
 
-            GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp0 + "_" + temp1 + temp[1];
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = rest + "_" + letter + subs[1];
         }
         else
         {
-            GameObject.Find("txt_phrase").GetComponent<InputField>().text = "_" + temp[0] + temp[1];
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = "_" + subs[0] + subs[1];
         }
     }
 
     public static string ReplaceFirstOccurrence(string Source, string Find, string Replace)
     {
         int Place = Source.IndexOf(Find);
-        string result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
-        return result;
+        return Source.Remove(Place, Find.Length).Insert(Place, Replace);
     }
 
     public void right_key()
     {
-        string[] temp = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
-        Debug.Log(temp[0]);
-        Debug.Log(temp[1]);
-        if (temp[1] != "" && temp[0].Length > 0)
+        string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        Debug.Log(subs[0]);
+        Debug.Log(subs[1]);
+        if (subs[1] != "" && subs[0].Length > 0)
         {
             Debug.Log(1);
-            if (temp[1].Length == 1)
+            if (subs[1].Length == 1)
             {
                 Debug.Log(1.1);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp[0] + temp[1] + "_";
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + subs[1] + "_";
             }
             else
             {
                 Debug.Log(1.2);
-                string temp0 = temp[1].Substring(0, 1);
-                string temp1 = ReplaceFirstOccurrence(temp[1], temp0, "");
+                string letter = subs[1].Substring(0, 1);
+                string rest = ReplaceFirstOccurrence(subs[1], letter, "");
 
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp[0] + temp0 + "_" + temp1;
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + letter + "_" + rest;
 
             }
 
@@ -488,18 +486,18 @@ public class Intermediate_B_3 : MonoBehaviour
         else
         {
             Debug.Log(2);
-            if (temp[0] == "" && temp[1] != "")
+            if (subs[0] == "" && subs[1] != "")
             {
                 Debug.Log(2.1);
-                string temp0 = temp[1].Substring(1, (temp[1].Length - 1));
-                string temp1 = temp[1].Substring(0, 1);
+                string rest = subs[1].Substring(1, (subs[1].Length - 1));
+                string letter = subs[1].Substring(0, 1);
 
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp1 + "_" + temp0;
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = letter + "_" + rest;
             }
             else
             {
                 Debug.Log(2.2);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp[0] + temp[1] + "_";
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + subs[1] + "_";
             }
 
         }
@@ -520,28 +518,26 @@ public class Intermediate_B_3 : MonoBehaviour
 
     public void btn_backspace()
     {
-        if (addCursor().Length > 0)
+        if (withoutCursor().Length > 0)
         {
 
-            string[] temp = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
 
-            if (temp[0] == "")
+            if (subs[0] == "")
             {
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = "_" + temp[1];
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = "_" + subs[1];
             }
             else
             {
 
-                string temp0 = temp[0].Remove((temp[0].Length - 1), 1);
-
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = temp0 + "_" + temp[1];
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0].Remove((subs[0].Length - 1), 1) + "_" + subs[1];
             }
 
         }
 
     }
 
-    public string addCursor()
+    public string withoutCursor()
     {
 
         return GameObject.Find("txt_phrase").GetComponent<InputField>().text.Replace("_", "");

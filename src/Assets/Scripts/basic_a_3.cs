@@ -29,8 +29,8 @@ public class basic_a_3 : MonoBehaviour
     float txt_op_x;
     float txt_op_y;
 
-    Vector3 temp = new Vector3(25.0f,0.0f,0.0f);
-    Vector3 temp_init = new Vector3(385.0f,576.0f,0.0f);
+    Vector3 marker_step = new Vector3(25.0f,0.0f,0.0f);
+    Vector3 marker_start = new Vector3(385.0f,576.0f,0.0f);
 
     public GameObject final_score;
     public AudioClip bad;
@@ -42,14 +42,12 @@ public class basic_a_3 : MonoBehaviour
     IEnumerator Start()
     {
         // reset top text 
-        float temp_y = GameObject.Find("marker").transform.position.y;
-
         GameObject.Find("marker").transform.position = (new Vector3(
-            (float)GameObject.Find("lbl_1").transform.position.x,
-            (float)temp_y,
+            GameObject.Find("lbl_1").transform.position.x,
+            GameObject.Find("marker").transform.position.y,
             0.0f
         )); 
-        temp_init = GameObject.Find("marker").transform.position;
+        marker_start = GameObject.Find("marker").transform.position;
 
         teclado.SetActive(false);
         final_score.SetActive(false);
@@ -165,10 +163,9 @@ public class basic_a_3 : MonoBehaviour
 
             txt_verb = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
 
-            string phrase = txt_verb.Replace("_","");
-            txt_verb = phrase;
+            txt_verb = txt_verb.Replace("_","");
 
-            GameObject.Find("marker").transform.position += temp;
+            GameObject.Find("marker").transform.position += marker_step;
 
             Debug.Log(json_answer + "-----" + txt_verb);
 
@@ -442,8 +439,8 @@ public class basic_a_3 : MonoBehaviour
         txt_op_x = GameObject.Find("txt_phrase").GetComponent<InputField>().transform.position.x;
         txt_op_y = GameObject.Find("txt_phrase").GetComponent<InputField>().transform.position.y;
         GameObject.Find("txt_phrase").GetComponent<InputField>().transform.position = (new Vector3(
-            (float)(Screen.width/2),
-            (float)(Screen.height-175),
+            Screen.width/2,
+            Screen.height-175,
             0.0f
         )); 
 
@@ -454,8 +451,8 @@ public class basic_a_3 : MonoBehaviour
     {
         teclado.SetActive(false);
         GameObject.Find("txt_phrase").GetComponent<InputField>().transform.position = (new Vector3(
-            (float)txt_op_x,
-            (float)txt_op_y,
+            txt_op_x,
+            txt_op_y,
             0.0f
         )); 
 
@@ -468,27 +465,27 @@ public class basic_a_3 : MonoBehaviour
             GameObject.Find("txt_phrase").GetComponent<InputField>().text += tecla.ToUpper() + '_';  
         }else
         {
-           string[] array = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
-           GameObject.Find("txt_phrase").GetComponent<InputField>().text = array[0]+tecla+'_'+array[1];
+           string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+           GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0]+tecla+'_'+subs[1];
         }
     }
 
     public void left_key()
     {
-        string[] array = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
-        Debug.Log(array[0]);
-        Debug.Log(array[1]);
+        string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        Debug.Log(subs[0]);
+        Debug.Log(subs[1]);
 
-        if (array[0].Length - 1 > 0)
+        if (subs[0].Length - 1 > 0)
         {
-            string primera_sub = array[0].Substring(0, array[0].Length - 1);
-            string segunda_sub = array[0].Substring(array[0].Length - 1);
+            string primera_sub = subs[0].Substring(0, subs[0].Length - 1);
+            string segunda_sub = subs[0].Substring(subs[0].Length - 1);
 
-            GameObject.Find("txt_phrase").GetComponent<InputField>().text = primera_sub + '_' + segunda_sub + array[1];
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = primera_sub + '_' + segunda_sub + subs[1];
 
         }else
         {
-            GameObject.Find("txt_phrase").GetComponent<InputField>().text = '_' + array[0] + array[1];
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = '_' + subs[0] + subs[1];
         }
     }
 
@@ -496,29 +493,28 @@ public class basic_a_3 : MonoBehaviour
     public static string ReplaceFirstOccurrence(string Source, string Find, string Replace)
     {
         int Place = Source.IndexOf(Find);
-        string result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
-        return result;
+        return Source.Remove(Place, Find.Length).Insert(Place, Replace);
     }
 
     public void right_key()
     {
-        string[] array = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
-        Debug.Log(array[0]);
-        Debug.Log(array[1]);
+        string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        Debug.Log(subs[0]);
+        Debug.Log(subs[1]);
 
-        if (array[1] != "" && array[0].Length > 0)
+        if (subs[1] != "" && subs[0].Length > 0)
         {
             Debug.Log(1);
-            if (array[1].Length == 1)
+            if (subs[1].Length == 1)
             {
                 Debug.Log(1.1);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = array[0] + array[1] + '_' ;
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + subs[1] + '_' ;
             }else
             {
                 Debug.Log(1.2);
-                string primera_sub = array[1].Substring(0, 1);
-                string segunda_sub = ReplaceFirstOccurrence(array[1], primera_sub, "");
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = array[0] + primera_sub + '_' +  segunda_sub;
+                string primera_sub = subs[1].Substring(0, 1);
+                string segunda_sub = ReplaceFirstOccurrence(subs[1], primera_sub, "");
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + primera_sub + '_' +  segunda_sub;
 
             }
 
@@ -526,17 +522,17 @@ public class basic_a_3 : MonoBehaviour
         {
             Debug.Log(2);
 
-            if (array[0] == "" && array[1] != "")
+            if (subs[0] == "" && subs[1] != "")
             {
                 Debug.Log(2.1);
-                string primera_sub = array[1].Substring(1, array[1].Length - 1);
-                string segunda_sub = array[1].Substring(0, 1);
+                string primera_sub = subs[1].Substring(1, subs[1].Length - 1);
+                string segunda_sub = subs[1].Substring(0, 1);
                 GameObject.Find("txt_phrase").GetComponent<InputField>().text = segunda_sub + '_' + primera_sub;
 
            }else
             {
                 Debug.Log(2.2);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = array[0] + array[1] + '_' ;
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + subs[1] + '_' ;
             }
 
         }
@@ -546,23 +542,22 @@ public class basic_a_3 : MonoBehaviour
 
     public void btn_backspace()
     {
-        if (addCursor().Length > 0)
+        if (withoutCursor().Length > 0)
         {
-            string[] array = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
 
-            if (array[0] == "")
+            if (subs[0] == "")
             {
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = '_' + array[1];
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = '_' + subs[1];
             }else
             {
-                string phrase = array[0].Remove(array[0].Length - 1, 1);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = phrase + '_' + array[1];
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0].Remove(subs[0].Length - 1, 1) + '_' + subs[1];
             }
         }
     }
 
 
-    public string addCursor()
+    public string withoutCursor()
     {
         return GameObject.Find("txt_phrase").GetComponent<InputField>().text.Replace("_","");
     }

@@ -20,8 +20,8 @@ public class basico_b_3 : MonoBehaviour
     private JSONObject json;
     private WWW wwwAudio;
     public GameObject teclado;
-    private Vector3 temp = new Vector3(25,0,0);
-    private Vector3 temp_init = new Vector3(385,500,0);
+    private Vector3 marker_step = new Vector3(25,0,0);
+    private Vector3 marker_start = new Vector3(385,500,0);
 
     private float txt_op_x = -90000;
     private float txt_op_y;
@@ -58,9 +58,8 @@ public class basico_b_3 : MonoBehaviour
     IEnumerator Start()
     {
         panel.SetActive(false);
-        float a = GameObject.Find("marker").transform.position.y;
-        GameObject.Find("marker").transform.position = new Vector3(GameObject.Find("lbl_1").transform.position.x - 50, a, 0);
-        temp_init = GameObject.Find("marker").transform.position;
+        GameObject.Find("marker").transform.position = new Vector3(GameObject.Find("lbl_1").transform.position.x - 50, GameObject.Find("marker").transform.position.y, 0);
+        marker_start = GameObject.Find("marker").transform.position;
         teclado.SetActive(false);
         final_score.SetActive(false);
         contador = 0;
@@ -145,9 +144,8 @@ public class basico_b_3 : MonoBehaviour
             
             contador++;
             txt_verb = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
-            string txt = txt_verb.Replace("_", "");
-            txt_verb = txt;
-            GameObject.Find("marker").transform.position = GameObject.Find("marker").transform.position + temp;
+            txt_verb = txt_verb.Replace("_", "");
+            GameObject.Find("marker").transform.position = GameObject.Find("marker").transform.position + marker_step;
             Debug.Log(json_answer + "-----" + txt_verb);
             sAudio = GetComponent<AudioSource>();
             if (json_answer.ToLower() == txt_verb.ToLower())
@@ -387,9 +385,9 @@ public class basico_b_3 : MonoBehaviour
         Debug.Log(subs[1]);
         if (subs[0].Length - 1 > 0)
         {
-            string t1 = subs[0].Substring(0, subs[0].Length - 1); ;
-            string t2 = subs[0].Substring(subs[0].Length - 1);
-            GameObject.Find("txt_phrase").GetComponent<InputField>().text = (t1 + "_" + t2 + subs[1]);
+            string rest = subs[0].Substring(0, subs[0].Length - 1);
+            string letter = subs[0].Substring(subs[0].Length - 1);
+            GameObject.Find("txt_phrase").GetComponent<InputField>().text = (rest + "_" + letter + subs[1]);
         }
         else
         {
@@ -400,8 +398,7 @@ public class basico_b_3 : MonoBehaviour
     public static String ReplaceFirstOccurrence(String Source, String Find, String Replace)
     {
         int place = Source.IndexOf(Find);
-        String result = Source.Remove(place, Find.Length).Insert(place, Replace);
-        return result;
+        return Source.Remove(place, Find.Length).Insert(place, Replace);
     }
     public void right_key()
     {
@@ -419,9 +416,9 @@ public class basico_b_3 : MonoBehaviour
             else
             {
                 Debug.Log(1.2);
-                string t1 = subs[1].Substring(0, 1);
-                string t2 = ReplaceFirstOccurrence(subs[1], t1, "");
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + t1 + "_" + t2;
+                string letter = subs[1].Substring(0, 1);
+                string rest = ReplaceFirstOccurrence(subs[1], letter, "");
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + letter + "_" + rest;
             }
             
         }
@@ -431,9 +428,9 @@ public class basico_b_3 : MonoBehaviour
             if (subs[0] == "" && subs[1] != "")
             {
                 Debug.Log(2.1);
-                string _0 = subs[1].Substring(1,subs[1].Length - 1);
-                string _1 = subs[1].Substring(0, 1);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = _1 + "_" + _0;
+                string rest = subs[1].Substring(1,subs[1].Length - 1);
+                string letter = subs[1].Substring(0, 1);
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = letter + "_" + rest;
             }
             else
             {
@@ -448,7 +445,7 @@ public class basico_b_3 : MonoBehaviour
 
     public void btn_backspace()
     {
-        if (addCursor().Length > 0)
+        if (withoutCursor().Length > 0)
         {
             string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
             if (subs[0] == "")
@@ -457,17 +454,14 @@ public class basico_b_3 : MonoBehaviour
             }
             else
             {
-                string tmp = subs[0].Remove(subs[0].Length - 1, 1);
-                GameObject.Find("txt_phrase").GetComponent<InputField>().text = (tmp + "_" + subs[1]);
+                GameObject.Find("txt_phrase").GetComponent<InputField>().text = (subs[0].Remove(subs[0].Length - 1, 1) + "_" + subs[1]);
             }
             
         }
     }
 
-    public string addCursor()
+    public string withoutCursor()
     {
-        string txt = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
-        string n_txt = txt.Replace("_", "");
-        return n_txt;
+        return GameObject.Find("txt_phrase").GetComponent<InputField>().text.Replace("_", "");
     }
 }
