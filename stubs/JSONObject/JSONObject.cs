@@ -17,7 +17,7 @@ public class JSONObject
 
     JSONObject() { }
 
-    public JSONObject(string str, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false)
+    public JSONObject(string str)
     {
         int at = 0;
         Read(str, ref at);

@@ -70,23 +70,23 @@ public class Intermediate_B_1 : MonoBehaviour
             yield return new WaitForSeconds(1f);
             if (this.upOne && this.upTwo)
             {
-                bool flag = false;
-                bool flag2 = false;
+                bool cardAIsMeaning = false;
+                bool cardBIsMeaning = false;
                 for (int i = 0; i < 12; i++)
                 {
                     if (this.verbs[i, 1].Equals(this.valueCardA))
                     {
-                        flag = true;
+                        cardAIsMeaning = true;
                     }
                 }
                 for (int j = 0; j < 12; j++)
                 {
                     if (this.verbs[j, 1].Equals(this.valueCardB))
                     {
-                        flag2 = true;
+                        cardBIsMeaning = true;
                     }
                 }
-                if (flag && flag2)
+                if (cardAIsMeaning && cardBIsMeaning)
                 {
                     GameObject.Find(this.auxO).GetComponent<Animator>().Play("Back");
                     GameObject.Find(this.auxT).GetComponent<Animator>().Play("Back");
@@ -778,7 +778,7 @@ public class Intermediate_B_1 : MonoBehaviour
 
         if (www.error == null)
         {
-            this.json = new JSONObject(www.text, -2, false, false);
+            this.json = new JSONObject(www.text);
             Debug.Log(this.json);
             for (int i = 0; i < 12; i++)
             {
@@ -786,12 +786,10 @@ public class Intermediate_B_1 : MonoBehaviour
                 this.verbs[i,1] = this.json["challenge_set"][i]["fields"]["textual_answer"].str;
             }
             this.generatePositions();
-            yield break;
         }
         else
         {
             Debug.Log("ERROR: " + www.error);
-            yield break;
         }
     }
 
@@ -803,7 +801,7 @@ public class Intermediate_B_1 : MonoBehaviour
             while (!flag)
             {
                 int rando = rnd.Next(0, 24); //Random Position 1
-                if (!englishVerb.Contains(rando) & !spanishMeaning.Contains(rando))
+                if (!englishVerb.Contains(rando) && !spanishMeaning.Contains(rando))
                 {
                     englishVerb.Add(rando);
                     flag = true;

@@ -30,7 +30,7 @@ public class Intermediate_C_1 : MonoBehaviour
     private GameObject panel;
     private int marcador;
 
-    private bool a, b;
+    private bool spanishPicked, englishPicked;
 
     public float min, sec;
 
@@ -60,8 +60,6 @@ public class Intermediate_C_1 : MonoBehaviour
     {
         int minutes = Mathf.FloorToInt(totalSeconds / 60f);
         int seconds = Mathf.RoundToInt(totalSeconds % 60f);
-
-        string formatedSeconds = seconds.ToString();
 
         if (seconds == 60)
         {
@@ -123,7 +121,7 @@ public class Intermediate_C_1 : MonoBehaviour
 
     public void reload()
     {
-        Application.LoadLevel((Application.loadedLevel));
+        Application.LoadLevel(Application.loadedLevel);
     }
 
     public void generatePositions()
@@ -184,19 +182,19 @@ public class Intermediate_C_1 : MonoBehaviour
 
     public void setA(int n)
     {
-        if (!a)
+        if (!spanishPicked)
         {
             spanishIndex = n;
-            a = true;
+            spanishPicked = true;
 
             GameObject spanish = GameObject.Find("spanish" + spanishIndex);
             spanish.transform.localScale = new Vector3(1.1f, 1.1f, 1.0f);
         }
 
-        if (a && b)
+        if (spanishPicked && englishPicked)
         {
-            a = false;
-            b = false;
+            spanishPicked = false;
+            englishPicked = false;
 
             string txt_spanish = GameObject.Find("Text" + spanishIndex).GetComponent<Text>().text;
 
@@ -228,21 +226,21 @@ public class Intermediate_C_1 : MonoBehaviour
 
     public void setB(int n)
     {
-        if (!b)
+        if (!englishPicked)
         {
 
             englishIndex = n;
 
-            b = true;
+            englishPicked = true;
 
             GameObject english = GameObject.Find("english" + englishIndex);
             english.transform.localScale = new Vector3(1.1f, 1.1f, 1.0f);
         }
 
-        if (a && b)
+        if (spanishPicked && englishPicked)
         {
-            a = false;
-            b = false;
+            spanishPicked = false;
+            englishPicked = false;
 
             string txt_spanish = GameObject.Find("Text" + spanishIndex).GetComponent<Text>().text;
 
