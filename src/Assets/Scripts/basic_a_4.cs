@@ -29,10 +29,10 @@ public class basic_a_4 : MonoBehaviour
     Vector3 screenPoint;
     Vector3 offset;
 
-    int modal;
+    int tipo;
     bool mouseDown;
 
-    GameObject gam_o;
+    GameObject dragged;
     Vector2 original_pos;
 
     string url = "https://learning.example/games/4/ajax/";
@@ -113,7 +113,7 @@ public class basic_a_4 : MonoBehaviour
     {
         if (mouseDown)
         {
-            gam_o.transform.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+            dragged.transform.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         }
 
     }
@@ -245,15 +245,15 @@ public class basic_a_4 : MonoBehaviour
     {
         mouseDown = true;
         original_pos = go.transform.position;
-        gam_o = go;
+        dragged = go;
     }
 
 
     public void pointerUp(GameObject go)
     {
-        int.TryParse(go.name.ToString().Substring(10,1),out modal);
+        int.TryParse(go.name.Substring(10,1),out tipo);
         mouseDown = false;
-        StartCoroutine(Check_food(go.transform.position,modal));
+        StartCoroutine(Check_food(go.transform.position,tipo));
         go.transform.position = original_pos;
     }
 

@@ -62,11 +62,7 @@ public class basico_b_2 : MonoBehaviour
 
         if (www.error == null)
         {
-            byte[] bytes = www.bytes;
-
-            string jsn = System.Text.Encoding.UTF8.GetString(bytes);
-
-            json = new JSONObject(jsn);
+            json = new JSONObject(Encoding.UTF8.GetString(www.bytes));
 
             json_textual_challenge = json["challenge_set"][0]["fields"]["textual_challenge"].str;
 

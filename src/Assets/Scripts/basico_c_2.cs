@@ -47,7 +47,7 @@ public class basico_c_2 : MonoBehaviour
         {
             Debug.Log("ERROR: " + www.error);
         }
-        score.GetComponent<Text>().text = "0" + "/20";
+        score.GetComponent<Text>().text = "0/20";
         json_textual_challenge = json["challenge_set"][0]["fields"]["textual_challenge"].str.Replace("\\u00bf", "¿").Replace(@"\u00ed", "í").Replace(@"\u00e1", "á").Replace(@"\u00fa", "ú").Replace(@"\u00e9", "é").Replace(@"\u00DA", "Ú").Replace(@"\u00c9", "É").Replace(@"\u00f3", "ó").Replace(@"\u00f1", "ñ");
         json_textual_question = json["challenge_set"][0]["fields"]["textual_challenge"].str;
         GameObject.Find("challenge").GetComponent<Text>().text = json_textual_challenge;
@@ -107,13 +107,13 @@ public class basico_c_2 : MonoBehaviour
         GameObject.Find("ninja").GetComponent<Animator>().Play("ninja");
         yield return new WaitForSeconds(0.5f);
         shuriken.gameObject.SetActive(true);
-        GameObject.Find("shuriken").GetComponent<Animator>().SetTrigger($"{sh}");
+        GameObject.Find("shuriken").GetComponent<Animator>().SetTrigger(sh);
         yield return new WaitForSeconds(0.8f);
         shuriken.gameObject.SetActive(false);
-        GameObject.Find($"{doll_image}").GetComponent<Animator>().Play($"{dh}");
+        GameObject.Find(doll_image).GetComponent<Animator>().Play(dh);
         yield return new WaitForSeconds(1f);
-        GameObject.Find("ninja").GetComponent<Animator>().SetTrigger($"idle");
-        GameObject.Find($"{doll_image}").GetComponent<Animator>().SetTrigger($"idle");
+        GameObject.Find("ninja").GetComponent<Animator>().SetTrigger("idle");
+        GameObject.Find(doll_image).GetComponent<Animator>().SetTrigger("idle");
         volute.SetActive(true);
         question.SetActive(true);
         sAudio = GetComponent<AudioSource>();
@@ -191,7 +191,7 @@ public class basico_c_2 : MonoBehaviour
             Debug.Log("Fin del juego");
             panel.SetActive(false);
             final_score.SetActive(true);
-            GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador.ToString()}/20";
+            GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador}/20";
         }
     }
 

@@ -31,9 +31,9 @@ public class basico_c_4 : MonoBehaviour
 
 
     private bool mouseDown;
-    private GameObject gam_o;
+    private GameObject dragged;
     private Vector2 original_pos;
-    private int modal;
+    private int tipo;
     private bool fall;
     private AudioSource sAudio; //sonidos
     public AudioClip bad;
@@ -112,7 +112,7 @@ public class basico_c_4 : MonoBehaviour
     {
         if (mouseDown)
         {
-            gam_o.transform.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+            dragged.transform.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         }
     }
 
@@ -152,7 +152,7 @@ public class basico_c_4 : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 final_score.SetActive(true);
                 panel.SetActive(true);
-                GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador.ToString()}/8";
+                GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador}/8";
             }
 
             yield return new WaitForSeconds(1f);
@@ -184,7 +184,7 @@ public class basico_c_4 : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 final_score.SetActive(true);
                 panel.SetActive(true);
-                GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador.ToString()}/8";
+                GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador}/8";
             }
 
             yield return new WaitForSeconds(1f);
@@ -214,7 +214,7 @@ public class basico_c_4 : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 final_score.SetActive(true);
                 panel.SetActive(true);
-                GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador.ToString()}/8";
+                GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador}/8";
             }
 
             yield return new WaitForSeconds(1f);
@@ -244,7 +244,7 @@ public class basico_c_4 : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 final_score.SetActive(true);
                 panel.SetActive(true);
-                GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador.ToString()}/8";
+                GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador}/8";
             }
 
             yield return new WaitForSeconds(1f);
@@ -306,7 +306,7 @@ public class basico_c_4 : MonoBehaviour
             GameObject.Find("winner").GetComponent<Animator>().Play("winner_character");
             yield return new WaitForSeconds(2f);
             final_score.SetActive(true);
-            GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador.ToString()}/8";
+            GameObject.Find("txt_final_score").GetComponent<Text>().text = $"{marcador}/8";
             
         }
     }
@@ -314,17 +314,17 @@ public class basico_c_4 : MonoBehaviour
     public void pointerDown(GameObject go) {
         mouseDown = true;
         original_pos = go.transform.position;
-        gam_o = go;
+        dragged = go;
     }
     public void pointerUp(GameObject go)
     {
-        if (gam_o.transform.position.y <= 300 && gam_o.transform.position.x >= 200)
+        if (dragged.transform.position.y <= 300 && dragged.transform.position.x >= 200)
         {
 
-            int.TryParse(go.name.ToString().Substring(5, 1), out modal);
-            Debug.Log(modal + "=" + correcta);
+            int.TryParse(go.name.Substring(5, 1), out tipo);
+            Debug.Log(tipo + "=" + correcta);
             sAudio = GetComponent<AudioSource>();
-            if (correctas.Contains(modal))
+            if (correctas.Contains(tipo))
             {
                 sAudio.clip = nice;
                 if (!sAudio.isPlaying && sAudio.clip.loadState == AudioDataLoadState.Loaded)
@@ -332,7 +332,7 @@ public class basico_c_4 : MonoBehaviour
                     sAudio.Play();
                 }
                 marcador += 1;
-                score.GetComponent<Text>().text = $"{marcador.ToString()} / 8";
+                score.GetComponent<Text>().text = $"{marcador} / 8";
                 StartCoroutine(avanza("nice"));
 
             } else {
