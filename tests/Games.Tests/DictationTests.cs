@@ -47,6 +47,34 @@ public class DictationTests : Play
         }
         Assert.Equal("final_score", Line(print, "final_score"));
         Assert.Equal("txt_final_score text=\"" + (rounds - 1) + "/" + rounds + "\"", Line(print, "txt_final_score"));
+        Assert.DoesNotContain("error:", player.Do("btn_submit_click"));
+    }
+
+    [Fact]
+    public void An_answer_given_within_the_pause_is_checked_against_its_own_challenge()
+    {
+        JSONObject challenges = Challenges(7);
+        player.Start("basico_b_3");
+        player.Do("type txt_phrase " + challenges[0]["fields"]["textual_answer"].str);
+        Press("btn_submit_click");
+        GameObject.Find("txt_phrase").GetComponent<InputField>().text = challenges[1]["fields"]["textual_answer"].str;
+        Press("btn_submit_click");
+        Assert.Equal("check2", Line(player.Do("wait 1"), "check2"));
+    }
+
+    [Theory]
+    [InlineData("basic_a_3")]
+    [InlineData("basico_b_3")]
+    [InlineData("Intermediate_A_3")]
+    [InlineData("Intermediate_B_3")]
+    public void Nothing_is_checked_when_the_challenges_did_not_download(string game)
+    {
+        using Player offline = new Player("missing");
+        offline.Start(game);
+        Assert.DoesNotContain("error:", offline.Do("btn_play"));
+        string print = offline.Do("btn_submit_click");
+        Assert.DoesNotContain("error:", print);
+        Assert.Equal("wrong1 inactive", Line(print, "wrong1"));
     }
 
     [Fact]
@@ -72,6 +100,7 @@ public class DictationTests : Play
     public void The_arrows_step_over_one_key_even_at_the_ends_and_between_twins(string game)
     {
         player.Start(game);
+        Assert.DoesNotContain("error:", player.Do("left_key"));
         player.Do("btn_show_keyboard");
         Keys("..");
         Assert.Equal("txt_phrase text=\"._.\"", Line(player.Do("left_key"), "txt_phrase"));
@@ -86,6 +115,9 @@ public class DictationTests : Play
         Keys(".");
         player.Do("left_key");
         Assert.Equal("txt_phrase text=\"._\"", Line(player.Do("right_key"), "txt_phrase"));
+        player.Do("btn_submit_click");
+        player.Do("type txt_phrase ab");
+        Assert.Equal("txt_phrase text=\"ab._\"", Line(player.Do("btn_tecla ."), "txt_phrase"));
     }
 
     [Fact]

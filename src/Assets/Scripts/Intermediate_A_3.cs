@@ -163,7 +163,7 @@ public class Intermediate_A_3 : MonoBehaviour
 
     public void btn_submit_click()
     {
-        if (contador < 14)
+        if (json != null && contador < 14)
         {
             contador += 1;
             txt_sentence = GameObject.Find("txt_phrase").GetComponent<InputField>().text;
@@ -399,7 +399,7 @@ public class Intermediate_A_3 : MonoBehaviour
         }
         else
         {
-            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = (GameObject.Find("txt_phrase").GetComponent<InputField>().text + "_").Split('_');
             GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + tecla + "_" + subs[1];
         }
     }
@@ -407,6 +407,10 @@ public class Intermediate_A_3 : MonoBehaviour
     public void left_key()
     {
         string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        if (subs.Length < 2)
+        {
+            return;
+        }
 
         Debug.Log(subs[0]);
         Debug.Log(subs[1]);
@@ -434,6 +438,10 @@ public class Intermediate_A_3 : MonoBehaviour
     public void right_key()
     {
         string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        if (subs.Length < 2)
+        {
+            return;
+        }
         Debug.Log(subs[0]);
         Debug.Log(subs[1]);
         if (subs[1] != "" && subs[0].Length > 0)
@@ -486,7 +494,7 @@ public class Intermediate_A_3 : MonoBehaviour
         if (withoutCursor().Length > 0)
         {
 
-            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = (GameObject.Find("txt_phrase").GetComponent<InputField>().text + "_").Split('_');
 
             if (subs[0] == "")
             {

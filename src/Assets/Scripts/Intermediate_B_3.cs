@@ -127,7 +127,7 @@ public class Intermediate_B_3 : MonoBehaviour
 
     public void btn_submit_click()
     {
-        if (contador < 10)
+        if (json != null && contador < 10)
         {
             contador++;
 
@@ -403,7 +403,7 @@ public class Intermediate_B_3 : MonoBehaviour
         else
         {
 
-            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = (GameObject.Find("txt_phrase").GetComponent<InputField>().text + "_").Split('_');
 
             if (tecla == ".")
             {
@@ -438,6 +438,10 @@ public class Intermediate_B_3 : MonoBehaviour
     {
 
         string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        if (subs.Length < 2)
+        {
+            return;
+        }
         Debug.Log(subs[0]);
         Debug.Log(subs[1]);
         if (subs[0].Length - 1 > 0)
@@ -462,6 +466,10 @@ public class Intermediate_B_3 : MonoBehaviour
     public void right_key()
     {
         string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        if (subs.Length < 2)
+        {
+            return;
+        }
         Debug.Log(subs[0]);
         Debug.Log(subs[1]);
         if (subs[1] != "" && subs[0].Length > 0)
@@ -521,7 +529,7 @@ public class Intermediate_B_3 : MonoBehaviour
         if (withoutCursor().Length > 0)
         {
 
-            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = (GameObject.Find("txt_phrase").GetComponent<InputField>().text + "_").Split('_');
 
             if (subs[0] == "")
             {

@@ -157,7 +157,7 @@ public class basic_a_3 : MonoBehaviour
     public void btn_submit_click()
     {
         Debug.Log(contador);
-        if (contador < 13)
+        if (json != null && contador < 12)
         {
             contador++;
 
@@ -465,7 +465,7 @@ public class basic_a_3 : MonoBehaviour
             GameObject.Find("txt_phrase").GetComponent<InputField>().text += tecla.ToUpper() + '_';  
         }else
         {
-           string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+           string[] subs = (GameObject.Find("txt_phrase").GetComponent<InputField>().text + "_").Split('_');
            GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0]+tecla+'_'+subs[1];
         }
     }
@@ -473,6 +473,10 @@ public class basic_a_3 : MonoBehaviour
     public void left_key()
     {
         string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        if (subs.Length < 2)
+        {
+            return;
+        }
         Debug.Log(subs[0]);
         Debug.Log(subs[1]);
 
@@ -499,6 +503,10 @@ public class basic_a_3 : MonoBehaviour
     public void right_key()
     {
         string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        if (subs.Length < 2)
+        {
+            return;
+        }
         Debug.Log(subs[0]);
         Debug.Log(subs[1]);
 
@@ -544,7 +552,7 @@ public class basic_a_3 : MonoBehaviour
     {
         if (withoutCursor().Length > 0)
         {
-            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = (GameObject.Find("txt_phrase").GetComponent<InputField>().text + "_").Split('_');
 
             if (subs[0] == "")
             {

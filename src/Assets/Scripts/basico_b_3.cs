@@ -121,9 +121,9 @@ public class basico_b_3 : MonoBehaviour
 
     IEnumerator LoadMedia()
     {
-        yield return new WaitForSeconds(1);
         json_audio = json["challenge_set"][contador]["fields"]["audio"].str;
         json_answer = json["challenge_set"][contador]["fields"]["textual_answer"].str;
+        yield return new WaitForSeconds(1);
         Debug.Log(json_answer);
         wwwAudio = new WWW(String.Format("{0}{1}", API_URL, json_audio));
         yield return wwwAudio;
@@ -139,7 +139,7 @@ public class basico_b_3 : MonoBehaviour
     public void btn_submit_click()
     {
         
-        if (contador <= 11)
+        if (json != null && contador <= 11)
         {
             
             contador++;
@@ -320,7 +320,7 @@ public class basico_b_3 : MonoBehaviour
 
     public void btn_play()
     {
-        if (contador < 12)
+        if (json != null && contador < 12)
         {
             StartCoroutine(LoadMedia());
         }
@@ -371,7 +371,7 @@ public class basico_b_3 : MonoBehaviour
         }
         else
         {
-            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = (GameObject.Find("txt_phrase").GetComponent<InputField>().text + "_").Split('_');
             GameObject.Find("txt_phrase").GetComponent<InputField>().text = subs[0] + tecla + "_" + subs[1];
         }
         
@@ -381,6 +381,10 @@ public class basico_b_3 : MonoBehaviour
     public void left_key()
     {
         string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        if (subs.Length < 2)
+        {
+            return;
+        }
         Debug.Log(subs[0]);
         Debug.Log(subs[1]);
         if (subs[0].Length - 1 > 0)
@@ -403,6 +407,10 @@ public class basico_b_3 : MonoBehaviour
     public void right_key()
     {
         string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+        if (subs.Length < 2)
+        {
+            return;
+        }
         Debug.Log(subs[0]);
         Debug.Log(subs[1]);
         if (subs[1] != "" && subs[0].Length > 0)
@@ -447,7 +455,7 @@ public class basico_b_3 : MonoBehaviour
     {
         if (withoutCursor().Length > 0)
         {
-            string[] subs = GameObject.Find("txt_phrase").GetComponent<InputField>().text.Split('_');
+            string[] subs = (GameObject.Find("txt_phrase").GetComponent<InputField>().text + "_").Split('_');
             if (subs[0] == "")
             {
                 GameObject.Find("txt_phrase").GetComponent<InputField>().text = ("_" + subs[1]);
