@@ -84,6 +84,10 @@ public class MainCamera : MonoBehaviour {
 
 	public void Next(){
 
+		if(json == null){
+			return;
+		}
+
 		if(contador < 98){
 
 			GameObject.Find("btn_prev").GetComponent<Button>().interactable = true;
@@ -121,6 +125,7 @@ public class MainCamera : MonoBehaviour {
 
 		yield return wwwImage;
 
+		Destroy(card.texture);
 		card.texture = wwwImage.texture;
 
         card.SetNativeSize();

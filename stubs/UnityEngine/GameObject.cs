@@ -64,5 +64,8 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
 
         public static void print(object message) => Debug.Log(message);
+
+        // Nothing to free: a stand-in texture is only a name, with no image memory behind it.
+        public static void Destroy(Texture2D texture) { }
     }
 }

@@ -135,4 +135,12 @@ public class ChoiceTests : Play
             print = player.Do("checkAnswer " + Right(challenge));
         Assert.Equal("fscore text=\"19/20\"", Line(print, "fscore"));
     }
+
+    [Theory]
+    [InlineData("basic_a_4", "pointerDown food_image1,mouse 640 300,pointerUp food_image1")]
+    [InlineData("basico_b_2", "star1_click")]
+    [InlineData("basico_c_2", "doll1_click")]
+    [InlineData("basico_c_4", "pointerDown drag_1,mouse 300 200,pointerUp drag_1")]
+    [InlineData("Intermediate_B_2", "checkAnswer a")]
+    public void Nothing_is_played_or_scored_when_the_challenges_did_not_download(string game, string clicks) => Offline(game, clicks);
 }

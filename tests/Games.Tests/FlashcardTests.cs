@@ -44,5 +44,8 @@ public class FlashcardTests : Play
         string print = empty.Start("MainCamera");
         Assert.StartsWith("log: ERROR: 404 Not Found\n", print);
         Assert.Equal("loading_string", Line(print, "loading_string"));
+        print = empty.Do("Next");
+        Assert.DoesNotContain("error:", print);
+        Assert.Equal("btn_prev interactable=False", Line(print, "btn_prev"));
     }
 }

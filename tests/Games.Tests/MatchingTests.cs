@@ -41,15 +41,10 @@ public class MatchingTests : Play
         }
     }
 
-    [Fact]
-    public void Memory_cards_stay_down_when_the_words_did_not_download()
-    {
-        using Player offline = new Player("missing");
-        offline.Start("Intermediate_B_1");
-        string print = offline.Do("Flip 1");
-        Assert.DoesNotContain("error:", print);
-        Assert.DoesNotContain("FLIP", print);
-    }
+    [Theory]
+    [InlineData("Intermediate_B_1", "Flip 1")]
+    [InlineData("Intermediate_C_1", "setA 0,setB 0")]
+    public void Cards_stay_as_they_are_when_the_words_did_not_download(string game, string clicks) => Offline(game, clicks);
 
     [Fact]
     public void Sentences_match_their_translations_against_the_clock()

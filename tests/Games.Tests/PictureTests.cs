@@ -100,4 +100,12 @@ public class PictureTests : Play
         Assert.Equal("final_score", Line(print, "final_score"));
         Assert.Equal("txt_final_score text=\"19/20\"", Line(print, "txt_final_score"));
     }
+
+    [Theory]
+    [InlineData("basico_b_4", "check_option A,Next")]
+    [InlineData("Intermediate_A_1", "check_option A,Next")]
+    [InlineData("basico_b_1", "btn_submit_click,Next")]
+    [InlineData("basico_c_1", "btn_submit_click,Next")]
+    [InlineData("Intermediate_A_2", "check_answer,Next")]
+    public void Nothing_is_checked_or_shown_when_the_challenges_did_not_download(string game, string clicks) => Offline(game, clicks);
 }

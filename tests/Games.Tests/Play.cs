@@ -33,5 +33,15 @@ public abstract class Play : IDisposable
     protected static void Press(string method, params object[] args) =>
         Engine.Behaviour.GetType().GetMethod(method).Invoke(Engine.Behaviour, args);
 
+    // Plays the game with nothing to download, then the clicks (a comma between two): none may act
+    // on the challenges that are not there.
+    protected static void Offline(string game, string clicks)
+    {
+        using Player offline = new Player("missing");
+        Assert.DoesNotMatch("error:|anim=|played=", offline.Start(game));
+        foreach (string click in clicks.Split(','))
+            Assert.DoesNotMatch("error:|anim=|played=", offline.Do(click));
+    }
+
     public void Dispose() => player.Dispose();
 }

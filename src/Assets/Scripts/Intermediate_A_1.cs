@@ -21,6 +21,9 @@ public class Intermediate_A_1 : MonoBehaviour
 
 
     public void check_option(string option) {
+        if (json == null) {
+            return;
+        }
         switch (option)
         {
             case "A":
@@ -79,6 +82,7 @@ public class Intermediate_A_1 : MonoBehaviour
         string temp_img = json["challenge_set"][contador]["option_set"][1]["fields"]["image"].str;
         wwwImage = new WWW(string.Format("{0}{1}", API_URL, temp_img));
         yield return wwwImage;
+        Destroy(card.texture);
         card.texture = wwwImage.texture;
         card.SetNativeSize();
 
@@ -86,6 +90,10 @@ public class Intermediate_A_1 : MonoBehaviour
 
     public void Next()
     {
+        if (json == null)
+        {
+            return;
+        }
         if (contador < 98)
         {
             GameObject.Find("btn_prev").GetComponent<Button>().interactable = true;
@@ -113,6 +121,7 @@ public class Intermediate_A_1 : MonoBehaviour
         //Agregar URL a API DJango
         wwwImage = new WWW(string.Format("{0}{1}", API_URL, json_image));
         yield return wwwImage;
+        Destroy(card.texture);
         card.texture = wwwImage.texture;
         card.SetNativeSize();
 
@@ -122,6 +131,7 @@ public class Intermediate_A_1 : MonoBehaviour
         string temp_img = json["challenge_set"][contador]["fields"]["image"].str;
         wwwImage = new WWW(string.Format("{0}{1}", API_URL, temp_img));
         yield return wwwImage;
+        Destroy(card.texture);
         card.texture = wwwImage.texture;
         card.SetNativeSize();
 
@@ -133,6 +143,7 @@ public class Intermediate_A_1 : MonoBehaviour
         string temp_img = json["challenge_set"][contador]["option_set"][i]["fields"]["image"].str;
         wwwImage = new WWW(string.Format("{0}{1}", API_URL, temp_img));
         yield return wwwImage;
+        Destroy(card.texture);
         card.texture = wwwImage.texture;
         card.SetNativeSize();
 

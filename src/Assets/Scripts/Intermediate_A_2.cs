@@ -84,7 +84,7 @@ public class Intermediate_A_2 : MonoBehaviour
 
     public void check_answer()
     {
-        if (clicked == 0)
+        if (json != null && clicked == 0)
         {
             clicked = 1;
             StartCoroutine(solution());
@@ -144,6 +144,10 @@ public class Intermediate_A_2 : MonoBehaviour
 
     public void Next()
     {
+        if (json == null)
+        {
+            return;
+        }
         if (contador >= 19)
         {
             GameObject btn_prev = GameObject.Find("btn_prev");
@@ -182,6 +186,7 @@ public class Intermediate_A_2 : MonoBehaviour
         wwwImage = new WWW(API_URL + json_image);
         yield return wwwImage;
 
+        Destroy(card.texture);
         card.texture = wwwImage.texture;
         card.SetNativeSize();
 

@@ -67,7 +67,7 @@ public class Intermediate_B_2 : MonoBehaviour
     public void checkAnswer(string value)
     {
 
-        if (clicked == 0)
+        if (json != null && clicked == 0)
         {
             clicked = 1;
             StartCoroutine(Run(value));   

@@ -182,7 +182,7 @@ public class Intermediate_C_1 : MonoBehaviour
 
     public void setA(int n)
     {
-        if (!spanishPicked)
+        if (json != null && !spanishPicked)
         {
             spanishIndex = n;
             spanishPicked = true;
@@ -226,7 +226,7 @@ public class Intermediate_C_1 : MonoBehaviour
 
     public void setB(int n)
     {
-        if (!englishPicked)
+        if (json != null && !englishPicked)
         {
 
             englishIndex = n;

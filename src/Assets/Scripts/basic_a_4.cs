@@ -122,7 +122,7 @@ public class basic_a_4 : MonoBehaviour
     IEnumerator Check_food(Vector3 dis,int tipo)
     {
 
-        if (contador < 20)
+        if (json != null && contador < 20)
         {
 
             panel.SetActive(true);

@@ -92,6 +92,9 @@ public class basico_b_1 : MonoBehaviour {
     }
 
     public void Next(){
+        if(json == null){
+            return;
+        }
         attempts = 0;
         if(contador >= 19){
             Debug.Log("Fin del juego");
@@ -122,7 +125,9 @@ public class basico_b_1 : MonoBehaviour {
 
         yield return wwwImage;
 
+        Destroy(img.texture);
         img.texture = wwwImage.texture;
+        img.SetNativeSize();
 
         Debug.Log(json_answer);        
     }
@@ -132,7 +137,7 @@ public class basico_b_1 : MonoBehaviour {
     }
 
     public void btn_submit_click(){
-        if(clicked == 0){
+        if(json != null && clicked == 0){
             clicked = 1;
             StartCoroutine(checkAnswer());
         }

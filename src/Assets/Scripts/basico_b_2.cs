@@ -116,7 +116,7 @@ public class basico_b_2 : MonoBehaviour
     }
 
     IEnumerator alien_shoot(int tipo) {
-        if (clicked == 0) {
+        if (json != null && clicked == 0) {
             clicked = 1;
             GameObject.Find("alien").GetComponent<Animator>().SetTrigger("shoot");
 

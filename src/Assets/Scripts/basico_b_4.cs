@@ -37,6 +37,10 @@ public class basico_b_4 : MonoBehaviour {
 
     public void check_option(string option)
     {
+        if (json == null)
+        {
+            return;
+        }
         switch (option)
         {
             case "A":
@@ -62,6 +66,10 @@ public class basico_b_4 : MonoBehaviour {
 
     public void Next()
     {
+        if (json == null)
+        {
+            return;
+        }
         if (contador < 98)
         {
             GameObject.Find("btn_prev").GetComponent<Button>().interactable = true;
@@ -90,6 +98,7 @@ public class basico_b_4 : MonoBehaviour {
         json_image = json["challenge_set"][contador]["fields"]["image"].str;
         wwwImage = new WWW(string.Format("{0}{1}", API_URL, json_image));
         yield return wwwImage;
+        Destroy(card.texture);
         card.texture = wwwImage.texture;
         card.SetNativeSize();
     }
@@ -100,6 +109,7 @@ public class basico_b_4 : MonoBehaviour {
 
         wwwImage = new WWW(string.Format("{0}{1}", API_URL, tmp_img));
         yield return wwwImage;
+        Destroy(card.texture);
         card.texture = wwwImage.texture;
         card.SetNativeSize();
     }

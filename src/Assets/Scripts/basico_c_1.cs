@@ -73,6 +73,10 @@ public class basico_c_1 : MonoBehaviour {
 
     public void Next()
     {
+        if (json == null)
+        {
+            return;
+        }
         attempts = 0;
         if (contador < 19)
         {
@@ -107,14 +111,16 @@ public class basico_c_1 : MonoBehaviour {
         json_answer = json["challenge_set"][contador]["option_set"][0]["fields"]["textual_option"].str;
         wwwImage = new WWW(string.Format("{0}{1}", API_URL, json_image));
         yield return wwwImage;
+        Destroy(img.texture);
         img.texture = wwwImage.texture;
+        img.SetNativeSize();
 
         Debug.Log(json_answer);
     }
 
     public void btn_submit_click()
     {
-        if (clicked == 0)
+        if (json != null && clicked == 0)
         {
             clicked = 1;
             StartCoroutine(checkAnswer());

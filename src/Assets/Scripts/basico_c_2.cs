@@ -46,6 +46,7 @@ public class basico_c_2 : MonoBehaviour
         else
         {
             Debug.Log("ERROR: " + www.error);
+            yield break;
         }
         score.GetComponent<Text>().text = "0/20";
         json_textual_challenge = json["challenge_set"][0]["fields"]["textual_challenge"].str.Replace("\\u00bf", "¿").Replace(@"\u00ed", "í").Replace(@"\u00e1", "á").Replace(@"\u00fa", "ú").Replace(@"\u00e9", "é").Replace(@"\u00DA", "Ú").Replace(@"\u00c9", "É").Replace(@"\u00f3", "ó").Replace(@"\u00f1", "ñ");
@@ -77,7 +78,7 @@ public class basico_c_2 : MonoBehaviour
 
     public void doll1_click()
     {
-        if (threw == 0)
+        if (json != null && threw == 0)
         {
             threw = 1;
             StartCoroutine(shoot_shuriken("sh1", "doll_image1", "doll_hit", 1));
@@ -86,7 +87,7 @@ public class basico_c_2 : MonoBehaviour
 
     public void doll2_click()
     {
-        if (threw == 0)
+        if (json != null && threw == 0)
         {
             threw = 1;
             StartCoroutine(shoot_shuriken("sh2", "doll_image2", "doll_hit2", 2));
@@ -96,7 +97,7 @@ public class basico_c_2 : MonoBehaviour
 
     public void doll3_click()
     {
-        if (threw == 0)
+        if (json != null && threw == 0)
         {
             threw = 1;
             StartCoroutine(shoot_shuriken("sh3", "doll_image3", "doll_hit3", 3));

@@ -59,6 +59,7 @@ public class basico_c_4 : MonoBehaviour
         else
         {
             Debug.Log("ERROR: " + www.error);
+            yield break;
         }
 
         score.GetComponent<Text>().text = "0 / 8";
@@ -318,7 +319,7 @@ public class basico_c_4 : MonoBehaviour
     }
     public void pointerUp(GameObject go)
     {
-        if (dragged.transform.position.y <= 300 && dragged.transform.position.x >= 200)
+        if (json != null && dragged.transform.position.y <= 300 && dragged.transform.position.x >= 200)
         {
 
             int.TryParse(go.name.Substring(5, 1), out tipo);
