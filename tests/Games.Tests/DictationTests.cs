@@ -63,19 +63,11 @@ public class DictationTests : Play
     }
 
     [Theory]
-    [InlineData("basic_a_3")]
-    [InlineData("basico_b_3")]
-    [InlineData("Intermediate_A_3")]
-    [InlineData("Intermediate_B_3")]
-    public void Nothing_is_checked_when_the_challenges_did_not_download(string game)
-    {
-        using Player offline = new Player("missing");
-        offline.Start(game);
-        Assert.DoesNotContain("error:", offline.Do("btn_play"));
-        string print = offline.Do("btn_submit_click");
-        Assert.DoesNotContain("error:", print);
-        Assert.Equal("wrong1 inactive", Line(print, "wrong1"));
-    }
+    [InlineData("basic_a_3", "btn_submit_click")]
+    [InlineData("basico_b_3", "btn_play,btn_submit_click")]
+    [InlineData("Intermediate_A_3", "btn_submit_click")]
+    [InlineData("Intermediate_B_3", "btn_submit_click")]
+    public void Nothing_is_checked_when_the_challenges_did_not_download(string game, string clicks) => Offline(game, clicks);
 
     [Fact]
     public void Keys_go_in_at_the_cursor_which_the_arrows_move_and_after_a_stop_a_capital()
